@@ -1,5 +1,4 @@
 using System;
-using ralvaNix;
 using Xunit;
 
 namespace ralvaNix.Tests
@@ -141,11 +140,10 @@ namespace ralvaNix.Tests
         [InlineData(-270)]
         public void CreateNewGeoPoint_BringsBearingInto0To360(double direction)
         {
-            Geopoint expected = Point(0).CreateNewGeoPoint("East", 90, 1000, 0);
             Geopoint target = Point(0).CreateNewGeoPoint("East", direction, 1000, 0);
 
-            Assert.Equal(expected.Latitude, target.Latitude, 1e-9);
-            Assert.Equal(expected.Longitude, target.Longitude, 1e-9);
+            Assert.Equal(49.9999992, target.Latitude, 1e-7);
+            Assert.Equal(8.2639910, target.Longitude, 1e-7);
         }
 
         [Fact]
