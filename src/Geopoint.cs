@@ -216,7 +216,7 @@ namespace ralvaNix
 
             // Acos returns NaN when rounding pushes its argument just past ±1, for example at zero
             // distance; treating that as 0 keeps NaN out of the result.
-            if (GammaBogen1.ToString() == "NaN")
+            if (double.IsNaN(GammaBogen1))
             {
                 GammaBogen1 = 0;
             }
@@ -236,7 +236,7 @@ namespace ralvaNix
                 // longitude change; the sign is set separately because Acos only returns 0 to π.
                 GammaBogen = Math.Acos((Math.Cos(AlphaBogen) - Math.Cos(BetaBogen) * Math.Cos(GammaBogen1)) / (Math.Sin(BetaBogen) * Math.Sin(GammaBogen1)));
 
-                if (GammaBogen.ToString() == "NaN")
+                if (double.IsNaN(GammaBogen))
                 {
                     GammaBogen = 0;
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 namespace ralvaNix.Tests
@@ -158,11 +159,20 @@ namespace ralvaNix.Tests
         [Fact]
         public void CreateNewGeoPoint_ZeroDistanceGivesBackSource()
         {
-            // At 50 N, Acos of the longitude change gets an argument just above 1 and returns NaN.
-            Geopoint target = Point(0).CreateNewGeoPoint("Same", 90, 0, 0);
+            // At 50 N, Acos of the longitude change gets an argument just above 1 and returns NaN,
+            // which must be caught whatever NaN symbol the current culture uses.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo otherNaN = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            otherNaN.NumberFormat.NaNSymbol = "n/a";
+            foreach (CultureInfo c in new[] { culture, otherNaN })
+            {
+                CultureInfo.CurrentCulture = c;
+                Geopoint target = Point(0).CreateNewGeoPoint("Same", 90, 0, 0);
+                CultureInfo.CurrentCulture = culture;
 
-            Assert.Equal(50, target.Latitude, 1e-9);
-            Assert.Equal(8.25, target.Longitude, 1e-9);
+                Assert.Equal(50, target.Latitude, 1e-9);
+                Assert.Equal(8.25, target.Longitude, 1e-9);
+            }
         }
     }
 }
