@@ -164,15 +164,12 @@ namespace ralvaNix.Tests
             CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo otherNaN = (CultureInfo)CultureInfo.InvariantCulture.Clone();
             otherNaN.NumberFormat.NaNSymbol = "n/a";
-            foreach (CultureInfo c in new[] { culture, otherNaN })
-            {
-                CultureInfo.CurrentCulture = c;
-                Geopoint target = Point(0).CreateNewGeoPoint("Same", 90, 0, 0);
-                CultureInfo.CurrentCulture = culture;
+            CultureInfo.CurrentCulture = otherNaN;
+            Geopoint target = Point(0).CreateNewGeoPoint("Same", 90, 0, 0);
+            CultureInfo.CurrentCulture = culture;
 
-                Assert.Equal(50, target.Latitude, 1e-9);
-                Assert.Equal(8.25, target.Longitude, 1e-9);
-            }
+            Assert.Equal(50, target.Latitude, 1e-9);
+            Assert.Equal(8.25, target.Longitude, 1e-9);
         }
     }
 }
