@@ -178,7 +178,7 @@ namespace ralvaNix
             // Earth radius in kilometres, which is why Length is converted from metres first.
             double Erdradius = 6371;
             double BreitengradQuelle = Latitude;
-            double LengengradQuelle = Longitude;
+            double LaengengradQuelle = Longitude;
 
             //Kurs zwischen 360 Grad und 0 zurückholen
             while (Direction > 360)
@@ -251,7 +251,7 @@ namespace ralvaNix
                 GammaBogen = -1 * GammaBogen;   // - = nach links (WEST): + = nach rechts (Ost)
             }
 
-            double LaengengradZiel = LengengradQuelle - (GammaBogen * 180 / Math.PI);
+            double LaengengradZiel = LaengengradQuelle - (GammaBogen * 180 / Math.PI);
 
 
             //nun die ergebnisse auf den Geopoint schreiben
