@@ -6,7 +6,7 @@ namespace ralvaNix.Tests
 {
     public class GeopointTests
     {
-        // Every job test writes a point with an altitude, so each object entry also checks that
+        // Every output test writes a point with an altitude, so each object entry also checks that
         // only the start position carries it.
         static Geopoint Point(double orientation)
         {
